@@ -5,6 +5,7 @@ using GTA.UI;
 using GTA.Math;
 using System.Windows.Forms;
 using GTA.Native;
+using Screen = GTA.UI.Screen;
 
 /// <summary>
 /// Script whose OnTick runs once per game frame and turns key presses into attacks, movement and
