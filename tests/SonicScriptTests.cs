@@ -230,10 +230,8 @@ public class SonicScriptTests
         AssertNear(new Vector3(0, 41, 0), car.Velocity);
         Assert.Equal(2, Host.Log.Count(line => line.StartsWith("REMOVE_PARTICLE_FX")));
         Assert.False(Host.AllEntities.Last().IsVisible);
-        Assert.Equal(FrameTime + 4.5, Host.Seconds, 3);
+        Assert.Equal(Host.FrameTime + 4.5, Host.Seconds, 3);
     }
-
-    private const double FrameTime = 1.0 / 60;
 
     private static void AssertNear(Vector3 expected, Vector3 actual) =>
         Assert.True((expected - actual).Length() < 0.01f, "expected " + expected + ", got " + actual);
