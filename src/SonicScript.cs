@@ -715,7 +715,7 @@ public class SonicScript : Script
         {
 
             // Model.Request only starts loading the model. If the model isn't loaded on the first
-            // press, CreateProp may return nothing, and the Exists check below is the only guard.
+            // press, CreateProp may return nothing, and the checks below are the only guard.
             Darkinfernonew.Request();
 
             // Crear el prop
@@ -727,7 +727,7 @@ public class SonicScript : Script
             // assigned here.
             Prop Darkinfernoprop = World.CreateProp(Darkinfernonew, props2pos, false, false);
 
-            if (Darkinfernoprop.Exists())
+            if (Darkinfernoprop != null && Darkinfernoprop.Exists())
             {
 
                 Function.Call(GTA.Native.Hash.SET_ENTITY_HAS_GRAVITY, Darkinfernoprop, false);
@@ -888,7 +888,7 @@ public class SonicScript : Script
 
             Prop Hellfireprop = World.CreateProp(HellfireNew, HellfireNewpos, false, false);
 
-            if (Hellfireprop.Exists())
+            if (Hellfireprop != null && Hellfireprop.Exists())
             {
 
                 Function.Call(GTA.Native.Hash.SET_ENTITY_HAS_GRAVITY, Hellfireprop, false);
@@ -1036,7 +1036,7 @@ public class SonicScript : Script
 
                Prop Ballpprop = World.CreateProp(Ballmodel, Bloodballpos, false, false);
 
-                if (Ballpprop.Exists())
+                if (Ballpprop != null && Ballpprop.Exists())
                 {
 
                 Function.Call(GTA.Native.Hash.SET_ENTITY_HAS_GRAVITY, Ballpprop, false);
@@ -1164,7 +1164,7 @@ public class SonicScript : Script
 
             Prop Meggidosphere = World.CreateProp(MeggidoSphere, maggidopropss, false, false);
 
-            if (Meggidosphere.Exists())
+            if (Meggidosphere != null && Meggidosphere.Exists())
             {
                 Function.Call(GTA.Native.Hash.SET_ENTITY_HAS_GRAVITY, Meggidosphere, false);
 
@@ -1271,7 +1271,7 @@ public class SonicScript : Script
             // below are attached to the earlier Meggidosphere prop, not to this one.
             Prop Meteormpactsp = World.CreateProp(MeteorImpact, mpropss, false, false);
 
-            if (Meteormpactsp.Exists())
+            if (Meteormpactsp != null && Meteormpactsp.Exists())
             {
                 Function.Call(GTA.Native.Hash.SET_ENTITY_HAS_GRAVITY, Meggidosphere, false);
 
