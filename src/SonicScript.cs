@@ -1252,6 +1252,10 @@ public class SonicScript : Script
 
                 Wait(1300);
 
+                Function.Call(GTA.Native.Hash.REMOVE_PARTICLE_FX, Firewave2, false);
+
+                Function.Call(GTA.Native.Hash.REMOVE_PARTICLE_FX, demonicmaggidoexplosion, false);
+
                 Meggidosphere.IsVisible = false;
 
                 Meggidosphere.MarkAsNoLongerNeeded();

@@ -228,7 +228,7 @@ public class SonicScriptTests
         Assert.True(near.IsOnFire);
         Assert.False(far.IsOnFire);
         AssertNear(new Vector3(0, 41, 0), car.Velocity);
-        Assert.Equal(2, Host.Log.Count(line => line.StartsWith("REMOVE_PARTICLE_FX")));
+        Assert.Empty(Host.ActiveEffects);
         Assert.False(Host.AllEntities.Last().IsVisible);
         Assert.Equal(Host.FrameTime + 4.5, Host.Seconds, 3);
     }
