@@ -680,11 +680,11 @@ public class SonicScript : Script
 
                         // Attach victim to player
 
-                        Vector3 attachangle = new Vector3(0.0f, -0.2f, 0.0f);
-                        Vector3 attachposition = Vector3.Zero;
+                        Vector3 attachOffset = new Vector3(0.0f, -0.2f, 0.0f);
+                        Vector3 attachRotation = Vector3.Zero;
                         // The offset is relative to the player's position. The victim sits 0.2 m
                         // behind it with zero rotation.
-                        targetPed.AttachTo(Game.Player.Character, attachangle, attachposition);
+                        targetPed.AttachTo(Game.Player.Character, attachOffset, attachRotation);
 
 
                         // Detach victim from player
@@ -741,13 +741,12 @@ public class SonicScript : Script
                 // ability. Each one overwrites it and removes it before returning.
                 Firewave2 = Function.Call<int>(GTA.Native.Hash.START_PARTICLE_FX_LOOPED_ON_ENTITY, "fire_petroltank_truck", Darkinfernoprop, 0.0f, 0.0f, 0.4f, 0f, 0f, 0f, -3.0, 0, 0, 0);
 
-                // This is used as the attach position offset, not an angle. It means 2 m along +Y
-                // and 1 m up, relative to the player.
-                Vector3 attachangle = Vector3.WorldUp * 1f + Vector3.WorldNorth * 2f;
+                // 2 m along +Y and 1 m up, relative to the player.
+                Vector3 attachOffset = Vector3.WorldUp * 1f + Vector3.WorldNorth * 2f;
 
                 // Crear el prop y asociarlo con el player de manera que no interfiera con los controles
 
-                Darkinfernoprop.AttachTo(Game.Player.Character, attachangle, new Vector3());
+                Darkinfernoprop.AttachTo(Game.Player.Character, attachOffset, new Vector3());
 
 
                 // Reproducir la animación
@@ -902,11 +901,11 @@ public class SonicScript : Script
                 // stay attached to the prop in the meantime.
                 Firewave2 = Function.Call<int>(GTA.Native.Hash.START_PARTICLE_FX_LOOPED_ON_ENTITY, "fire_petroltank_truck", Hellfireprop, 0.0f, 0.0f, 0.0f, 0f, 0f, 0f, -1, 0, 0, 0);
 
-                Vector3 attachangle = Vector3.WorldUp * 1f + Vector3.WorldNorth * 2f;
+                Vector3 attachOffset = Vector3.WorldUp * 1f + Vector3.WorldNorth * 2f;
 
                 // Crear el prop y asociarlo con el player de manera que no interfiera con los controles
 
-                Hellfireprop.AttachTo(Game.Player.Character, attachangle, new Vector3());
+                Hellfireprop.AttachTo(Game.Player.Character, attachOffset, new Vector3());
 
 
 
@@ -1048,12 +1047,12 @@ public class SonicScript : Script
 
                 BloodProjectile = Function.Call<int>(GTA.Native.Hash.START_PARTICLE_FX_LOOPED_ON_ENTITY, "exp_grd_flare", Ballpprop, 0.0f, 0.0f, 0.0f, 0f, 0f, 0f, -3.5, 0, 0, 0);
 
-                Vector3 attachangle = Vector3.WorldUp * 1.3f + Vector3.WorldNorth * 3f;
+                Vector3 attachOffset = Vector3.WorldUp * 1.3f + Vector3.WorldNorth * 3f;
 
                 // The ball itself is hidden, so only the flare effect shows the projectile.
                 Ballpprop.IsVisible = false;
 
-                Ballpprop.AttachTo(Game.Player.Character, attachangle, new Vector3());
+                Ballpprop.AttachTo(Game.Player.Character, attachOffset, new Vector3());
 
                 Wait(0);
 
@@ -1189,11 +1188,11 @@ public class SonicScript : Script
 
                 // Offset of 40 m along +Y and 15 m up from the player, where the sphere is placed
                 // before being thrown.
-                Vector3 attachangle = Vector3.WorldUp * 15f + Vector3.WorldNorth * 40f;
+                Vector3 attachOffset = Vector3.WorldUp * 15f + Vector3.WorldNorth * 40f;
 
                 // Crear el prop y asociarlo con el player de manera que no interfiera con los controles
 
-                Meggidosphere.AttachTo(Game.Player.Character, attachangle, new Vector3());
+                Meggidosphere.AttachTo(Game.Player.Character, attachOffset, new Vector3());
 
                 // Reproducir la animación
 
@@ -1304,14 +1303,14 @@ public class SonicScript : Script
 
 
                 // The impact prop is placed 30 m along +Y from the player before being detached.
-                Vector3 attachangle = Vector3.WorldNorth * 30f;
+                Vector3 attachOffset = Vector3.WorldNorth * 30f;
 
 
 
 
                 // Crear el prop y asociarlo con el player de manera que no interfiera con los controles
 
-                Meteormpactsp.AttachTo(Game.Player.Character, attachangle, new Vector3());
+                Meteormpactsp.AttachTo(Game.Player.Character, attachOffset, new Vector3());
 
                 // Reproducir la animación
 
