@@ -550,17 +550,17 @@ public class SonicScript : Script
         }
 
 
-// Dodge
+// Dash strike
 
         if (Game.IsControlJustPressed(GTA.Control.Attack))
 
         {
 
-            // Adding a zero vector leaves the ray starting at the player's position itself, not
-            // 0.6 m above it like the other rays.
-            Vector3 dir = Game.Player.Character.Position + new Vector3(0, 0, 0);
+            // The ray starts at the player's position itself, not 0.6 m above it like the other
+            // rays.
+            Vector3 rayStart = Game.Player.Character.Position;
 
-            RaycastResult hit = World.Raycast(dir, GameplayCamera.Direction, 2500, (GTA.IntersectFlags)12, Game.Player.Character);
+            RaycastResult hit = World.Raycast(rayStart, GameplayCamera.Direction, 2500, (GTA.IntersectFlags)12, Game.Player.Character);
 
             if (hit.DidHit)
             {
@@ -571,10 +571,10 @@ public class SonicScript : Script
                 {
 
                     Vector3 flyToPed = ped.Position - Game.Player.Character.Position;
-                    Vector3 Animarotation = flyToPed.Normalized;
+                    Vector3 dashDirection = flyToPed.Normalized;
                     // Flies toward the target at 40 m/s. During the 150 ms wait below that covers
                     // about 6 m, whatever the distance to the target.
-                    Game.Player.Character.Velocity = Animarotation * 40f;
+                    Game.Player.Character.Velocity = dashDirection * 40f;
 
                  
                     // Create sound player with .wav file path
@@ -588,16 +588,15 @@ public class SonicScript : Script
                     // Play sound
 
                     player.Play(); 
-                    Ped targetPed1 = ped;
                     // Pauses the script for 150 ms, so nothing else in OnTick runs during the
                     // dash.
                     Wait(150);
                     Game.Player.Character.Velocity = Vector3.Zero;
-                    targetPed1.ApplyDamage(150);
+                    ped.ApplyDamage(150);
                     // The target is knocked along the camera direction, not along the dash line.
-                    targetPed1.Velocity = GameplayCamera.Direction * 40f;
+                    ped.Velocity = GameplayCamera.Direction * 40f;
 
-                    Function.Call(GTA.Native.Hash.SET_PED_TO_RAGDOLL, targetPed1, 0, 200, 200, 0, false, true, false);
+                    Function.Call(GTA.Native.Hash.SET_PED_TO_RAGDOLL, ped, 0, 200, 200, 0, false, true, false);
 
 
                 }
@@ -605,7 +604,7 @@ public class SonicScript : Script
                 {
                     // Only tried when the first ray hits no ped. It runs a second ray up to 5000 m
                     // that hits vehicles only.
-                    RaycastResult hit2 = World.Raycast(dir, GameplayCamera.Direction, 5000, IntersectFlags.Vehicles, Game.Player.Character);
+                    RaycastResult hit2 = World.Raycast(rayStart, GameplayCamera.Direction, 5000, IntersectFlags.Vehicles, Game.Player.Character);
                     if (hit2.DidHit)
                     {
 
@@ -627,13 +626,13 @@ public class SonicScript : Script
                     player.Play(); 
 
                         Vector3 flyToCar = vehicle.Position - Game.Player.Character.Position;
-                        Vector3 animationrotation = flyToCar.Normalized;
+                        Vector3 dashDirection = flyToCar.Normalized;
                         // 30 m/s for 250 ms gives a dash of about 7.5 m, and then the car is
                         // pushed along the same line at 40 m/s.
-                        Game.Player.Character.Velocity = animationrotation * 30f;
+                        Game.Player.Character.Velocity = dashDirection * 30f;
                         Wait(250);
                         Game.Player.Character.Velocity = Vector3.Zero;
-                        vehicle.Velocity = animationrotation * 40f;
+                        vehicle.Velocity = dashDirection * 40f;
                     }
                     }
                 }
