@@ -192,17 +192,12 @@ public class SonicScript : Script
         if (Game.IsControlJustPressed(GTA.Control.Attack))
         {
 
-        var direction = GameplayCamera.Direction;
-        var playerPos = Game.Player.Character.Position;
-
-        var horizontalDirection = new Vector3(0, direction.Y, direction.Z);
-
-        Vector3 projectileOffset = Game.Player.Character.Position + new Vector3(0f, 0f, 0.6f);
+        Vector3 rayStart = Game.Player.Character.Position + new Vector3(0f, 0f, 0.6f);
 
         // The ray starts 0.6 m above the player's position and runs up to 1500 m along the camera.
         // The player is passed as the entity to ignore, so the player can't block it. The flag
         // value 12 is cast straight to IntersectFlags.
-        RaycastResult raycast = World.Raycast(projectileOffset, GameplayCamera.Direction, 1500f, (GTA.IntersectFlags)12, Game.Player.Character);
+        RaycastResult raycast = World.Raycast(rayStart, GameplayCamera.Direction, 1500f, (GTA.IntersectFlags)12, Game.Player.Character);
 
 
 
@@ -246,14 +241,9 @@ public class SonicScript : Script
         if (Game.IsControlJustPressed(GTA.Control.Attack))
         {
 
-        var direction = GameplayCamera.Direction;
-        var playerPos = Game.Player.Character.Position;
+        Vector3 rayStart = Game.Player.Character.Position + new Vector3(0f, 0f, 0.6f);
 
-        var horizontalDirection = new Vector3(0, direction.Y, direction.Z);
-
-        Vector3 projectileOffset = Game.Player.Character.Position + new Vector3(0f, 0f, 0.6f);
-
-        RaycastResult raycast = World.Raycast(projectileOffset, GameplayCamera.Direction, 1500f, (GTA.IntersectFlags)12, Game.Player.Character);
+        RaycastResult raycast = World.Raycast(rayStart, GameplayCamera.Direction, 1500f, (GTA.IntersectFlags)12, Game.Player.Character);
 
         // Same gating as the splash above, with its own handle, so the splash and the stab can
         // both start on the same press.
@@ -459,7 +449,7 @@ public class SonicScript : Script
                 Vector3 blendedDir = Vector3.Lerp(currentDir, camForward, 0.15f); // 15% turn per frame
                 Game.Player.Character.Velocity = blendedDir * speed + new Vector3(0, 0, Game.Player.Character.Velocity.Z);
 
-                Game.Player.Character.Heading = (GameplayCamera.Rotation.Z);
+                Game.Player.Character.Heading = GameplayCamera.Rotation.Z;
   
                 // Stop camera shake
 
@@ -646,15 +636,9 @@ public class SonicScript : Script
         if (Game.IsControlJustPressed(GTA.Control.Cover))
         {
 
-            Vector3 dir = GameplayCamera.Direction;
+            Vector3 rayStart = Game.Player.Character.Position + new Vector3(0f, 0f, 0.6f);
 
-            Vector3 pos = Game.Player.Character.Position;
-
-            Vector3 horizontalDirection = new Vector3(0, dir.Y, dir.Z);
-
-            Vector3 projectileOffset = Game.Player.Character.Position + new Vector3(0f, 0f, 0.6f);
-
-            RaycastResult raycast = World.Raycast(projectileOffset, GameplayCamera.Direction, 1000f, (GTA.IntersectFlags)12, Game.Player.Character);
+            RaycastResult raycast = World.Raycast(rayStart, GameplayCamera.Direction, 1000f, (GTA.IntersectFlags)12, Game.Player.Character);
 
             if (raycast.DidHit)
             {
