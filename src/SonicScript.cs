@@ -704,11 +704,11 @@ public class SonicScript : Script
             // Crear el prop
 
             
-            Vector3 props2pos = Game.Player.Character.Position + new Vector3(0f, 0f, 0.3f);
+            Vector3 Darkinfernonewpos = Game.Player.Character.Position + new Vector3(0f, 0f, 0.3f);
 
             // This local hides the Darkinfernoprop field of the same name. The field is never
             // assigned here.
-            Prop Darkinfernoprop = World.CreateProp(Darkinfernonew, props2pos, false, false);
+            Prop Darkinfernoprop = World.CreateProp(Darkinfernonew, Darkinfernonewpos, false, false);
 
             if (Darkinfernoprop != null && Darkinfernoprop.Exists())
             {
@@ -1016,30 +1016,30 @@ public class SonicScript : Script
                var Bloodballpos = Game.Player.Character.Position + new Vector3(-0.7f, 0f, 0.3f);
                
 
-               Prop Ballpprop = World.CreateProp(Ballmodel, Bloodballpos, false, false);
+               Prop Ballprop = World.CreateProp(Ballmodel, Bloodballpos, false, false);
 
-                if (Ballpprop != null && Ballpprop.Exists())
+                if (Ballprop != null && Ballprop.Exists())
                 {
 
-                Function.Call(GTA.Native.Hash.SET_ENTITY_HAS_GRAVITY, Ballpprop, false);
+                Function.Call(GTA.Native.Hash.SET_ENTITY_HAS_GRAVITY, Ballprop, false);
 
                 Function.Call(GTA.Native.Hash.USE_PARTICLE_FX_ASSET, "core");
 
 
 
 
-                BloodProjectile = Function.Call<int>(GTA.Native.Hash.START_PARTICLE_FX_LOOPED_ON_ENTITY, "exp_grd_flare", Ballpprop, 0.0f, 0.0f, 0.0f, 0f, 0f, 0f, -3.5, 0, 0, 0);
+                BloodProjectile = Function.Call<int>(GTA.Native.Hash.START_PARTICLE_FX_LOOPED_ON_ENTITY, "exp_grd_flare", Ballprop, 0.0f, 0.0f, 0.0f, 0f, 0f, 0f, -3.5, 0, 0, 0);
 
                 Vector3 attachOffset = Vector3.WorldUp * 1.3f + Vector3.WorldNorth * 3f;
 
                 // The ball itself is hidden, so only the flare effect shows the projectile.
-                Ballpprop.IsVisible = false;
+                Ballprop.IsVisible = false;
 
-                Ballpprop.AttachTo(Game.Player.Character, attachOffset, new Vector3());
+                Ballprop.AttachTo(Game.Player.Character, attachOffset, new Vector3());
 
                 Wait(0);
 
-                Ballpprop.Detach();
+                Ballprop.Detach();
 
                 Wait(0);
 
@@ -1058,11 +1058,11 @@ public class SonicScript : Script
                 Function.Call(GTA.Native.Hash.TASK_PLAY_ANIM, Game.Player.Character, "clip@magicm1", "magicm1",5.0f, -1.5f, -1, 0, false, false);
 
                 // 40 m/s for 400 ms gives about 16 m of flight before the hit check.
-                Ballpprop.Velocity = GameplayCamera.Direction * 40f;
+                Ballprop.Velocity = GameplayCamera.Direction * 40f;
 
-                Function.Call(GTA.Native.Hash.SET_ENTITY_RECORDS_COLLISIONS, Ballpprop, false);
+                Function.Call(GTA.Native.Hash.SET_ENTITY_RECORDS_COLLISIONS, Ballprop, false);
 
-                Function.Call(GTA.Native.Hash.SET_ENTITY_RECORDS_COLLISIONS, Ballpprop, true);
+                Function.Call(GTA.Native.Hash.SET_ENTITY_RECORDS_COLLISIONS, Ballprop, true);
 
                 Wait(400);
 
@@ -1078,7 +1078,7 @@ public class SonicScript : Script
                 // Hits are decided only by distance from the ball's position after the wait, not
                 // by collision. Anyone within 5 m is hit, even if the ball has passed through
                 // them.
-                Ped[] nearbyPeds = World.GetNearbyPeds(Ballpprop.Position, 5f);
+                Ped[] nearbyPeds = World.GetNearbyPeds(Ballprop.Position, 5f);
 
                 foreach (Ped ped in nearbyPeds)
 
@@ -1118,7 +1118,7 @@ public class SonicScript : Script
         
                 } 
 
-                Ballpprop.MarkAsNoLongerNeeded();
+                Ballprop.MarkAsNoLongerNeeded();
 
                 
                }
@@ -1142,9 +1142,9 @@ public class SonicScript : Script
 
 
 
-            Vector3 maggidopropss = Game.Player.Character.Position + new Vector3(0, 12, 15);
+            Vector3 MeggidoSpherepos = Game.Player.Character.Position + new Vector3(0, 12, 15);
 
-            Prop Meggidosphere = World.CreateProp(MeggidoSphere, maggidopropss, false, false);
+            Prop Meggidosphere = World.CreateProp(MeggidoSphere, MeggidoSpherepos, false, false);
 
             if (Meggidosphere != null && Meggidosphere.Exists())
             {
@@ -1251,13 +1251,13 @@ public class SonicScript : Script
 
             MeggidoSphere.Request();
 
-            Vector3 mpropss = Game.Player.Character.Position + new Vector3(0, 12f, 15f);
+            Vector3 MeteorImpactpos = Game.Player.Character.Position + new Vector3(0, 12f, 15f);
 
             // Created from MeteorImpact, while the line above requested MeggidoSphere. The effects
             // below are attached to the earlier Meggidosphere prop, not to this one.
-            Prop Meteormpactsp = World.CreateProp(MeteorImpact, mpropss, false, false);
+            Prop Meteorimpactprop = World.CreateProp(MeteorImpact, MeteorImpactpos, false, false);
 
-            if (Meteormpactsp != null && Meteormpactsp.Exists())
+            if (Meteorimpactprop != null && Meteorimpactprop.Exists())
             {
                 Function.Call(GTA.Native.Hash.SET_ENTITY_HAS_GRAVITY, Meggidosphere, false);
 
@@ -1293,7 +1293,7 @@ public class SonicScript : Script
 
                 // Crear el prop y asociarlo con el player de manera que no interfiera con los controles
 
-                Meteormpactsp.AttachTo(Game.Player.Character, attachOffset, new Vector3());
+                Meteorimpactprop.AttachTo(Game.Player.Character, attachOffset, new Vector3());
 
                 // Reproducir la animación
 
@@ -1301,23 +1301,23 @@ public class SonicScript : Script
 
                 // Verificar si la animación ya se está reproduciendo y no reiniciarla
 
-                if (!Function.Call<bool>(GTA.Native.Hash.IS_ENTITY_PLAYING_ANIM, Meteormpactsp, "clip@moonimpact", "moonfallanim", 3))
+                if (!Function.Call<bool>(GTA.Native.Hash.IS_ENTITY_PLAYING_ANIM, Meteorimpactprop, "clip@moonimpact", "moonfallanim", 3))
                 {
             
-                    Function.Call(GTA.Native.Hash.PLAY_ENTITY_ANIM, Meteormpactsp, "moonfallanim", "clip@moonimpact", 1000f, true, false, false, 1f, 1);
+                    Function.Call(GTA.Native.Hash.PLAY_ENTITY_ANIM, Meteorimpactprop, "moonfallanim", "clip@moonimpact", 1000f, true, false, false, 1f, 1);
                 }
 
                 Wait(0);
 
-                Meteormpactsp.Detach();
+                Meteorimpactprop.Detach();
 
                 Wait(0);
 
-                Vector3 meggiddopos = Meteormpactsp.Position;
+                Vector3 meggiddopos = Meteorimpactprop.Position;
 
                 // The damage scale of 1100 is far above the 1.0 used for the other abilities.
                 // Camera shake is 1.2.
-                World.AddExplosion(Meteormpactsp.Position, ExplosionType.Plane, 1100f, 1.2f);
+                World.AddExplosion(Meteorimpactprop.Position, ExplosionType.Plane, 1100f, 1.2f);
 
 
 
@@ -1384,9 +1384,9 @@ public class SonicScript : Script
                 // that time.
                 Wait(2000);
             
-                Meteormpactsp.IsVisible = false;
+                Meteorimpactprop.IsVisible = false;
 
-                Meteormpactsp.MarkAsNoLongerNeeded();
+                Meteorimpactprop.MarkAsNoLongerNeeded();
 
                
                
