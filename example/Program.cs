@@ -47,7 +47,7 @@ public static class Program
     {
         if (words.Length == 2 && words[0] == "ground")
         {
-            Host.GroundZ = float.Parse(words[1], CultureInfo.InvariantCulture);
+            Host.GroundZ = Number(words[1]);
             return;
         }
         if (words.Length == 4 && new[] { "player", "ped", "car", "aim" }.Contains(words[0]))
